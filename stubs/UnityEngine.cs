@@ -20,7 +20,7 @@ namespace UnityEngine
 
         public static Object[] FindObjectsOfType(Type type)
         {
-            return GameObject.scene.Where(o => o.active).SelectMany(o => o.components).Where(type.IsInstanceOfType).ToArray();
+            return GameObject.scene.Where(o => o.activeSelf).SelectMany(o => o.components).Where(type.IsInstanceOfType).ToArray();
         }
     }
 
@@ -28,7 +28,7 @@ namespace UnityEngine
     {
         internal static List<GameObject> scene = new List<GameObject>();
         internal List<Component> components = new List<Component>();
-        internal bool active = true;
+        public bool activeSelf = true;
         public string tag;
 
         public GameObject(string name)
@@ -38,13 +38,11 @@ namespace UnityEngine
             AddComponent<Transform>();
         }
 
-        public bool activeSelf { get { return active; } }
+        public void SetActive(bool value) { activeSelf = value; }
 
-        public void SetActive(bool value) { active = value; }
+        public static GameObject Find(string name) { return scene.FirstOrDefault(o => o.activeSelf && o.name == name); }
 
-        public static GameObject Find(string name) { return scene.FirstOrDefault(o => o.active && o.name == name); }
-
-        public static GameObject FindGameObjectWithTag(string tag) { return scene.FirstOrDefault(o => o.active && o.tag == tag); }
+        public static GameObject FindGameObjectWithTag(string tag) { return scene.FirstOrDefault(o => o.activeSelf && o.tag == tag); }
 
         // Runs the new component's Awake, as the engine does.
         public T AddComponent<T>() where T : Component, new()
@@ -107,51 +105,35 @@ namespace UnityEngine
         // Reads Resources/<path>.txt beside the program.
         public static Object Load(string path, Type systemTypeInstance)
         {
-            return new TextAsset { name = path, text = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt")) };
+            return new TextAsset { text = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt")) };
         }
     }
 
-    // Values last between runs in playerprefs.txt in the working directory, key=value a line.
+    // values last between runs in playerprefs.txt in the working directory, key=value a line.
     public static class PlayerPrefs
     {
         const string file = "playerprefs.txt";
-        static Dictionary<string, string> values;
+        static Dictionary<string, string> values = File.Exists(file)
+            ? File.ReadAllLines(file).Select(line => line.Split('=', 2)).ToDictionary(pair => pair[0], pair => pair[1])
+            : new Dictionary<string, string>();
 
-        static Dictionary<string, string> Values
-        {
-            get
-            {
-                if (values == null)
-                {
-                    values = new Dictionary<string, string>();
-                    if (File.Exists(file))
-                        foreach (string line in File.ReadAllLines(file))
-                        {
-                            string[] pair = line.Split('=', 2);
-                            values[pair[0]] = pair[1];
-                        }
-                }
-                return values;
-            }
-        }
+        public static bool HasKey(string key) { return values.ContainsKey(key); }
 
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
+        public static int GetInt(string key) { return HasKey(key) ? int.Parse(values[key]) : 0; }
 
-        public static int GetInt(string key) { return HasKey(key) ? int.Parse(Values[key]) : 0; }
-
-        public static string GetString(string key) { return HasKey(key) ? Values[key] : ""; }
+        public static string GetString(string key) { return HasKey(key) ? values[key] : ""; }
 
         public static void SetInt(string key, int value) { SetString(key, value.ToString()); }
 
         public static void SetString(string key, string value)
         {
-            Values[key] = value;
-            File.WriteAllLines(file, Values.Select(p => p.Key + "=" + p.Value));
+            values[key] = value;
+            File.WriteAllLines(file, values.Select(p => p.Key + "=" + p.Value));
         }
 
         public static void DeleteAll()
         {
-            Values.Clear();
+            values.Clear();
             File.Delete(file);
         }
     }
