@@ -109,7 +109,7 @@ namespace UnityEngine
         }
     }
 
-    // values last between runs in playerprefs.txt in the working directory, key=value a line.
+    // Values last between runs in playerprefs.txt in the working directory, key=value a line.
     public static class PlayerPrefs
     {
         const string file = "playerprefs.txt";
