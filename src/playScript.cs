@@ -24,8 +24,6 @@ public class playScript : MonoBehaviour {
     public Sprite imgMute;
     public Sprite imgUnMute;
     
-    private string toastString;
-
     AndroidJavaObject currentActivity;
 
 
@@ -141,9 +139,8 @@ public class playScript : MonoBehaviour {
         }
         else
         {
-            // int.Parse throws on non-numeric text, so such input stops the method before any
-            // notice for later fields.
-            if (int.Parse(txtHeight.text) < 15 || int.Parse(txtHeight.text) > 200)
+            // Text that is not a number, or too large for an int, fails the range check too.
+            if (!int.TryParse(txtHeight.text, out int height) || height < 15 || height > 200)
             {
                 MyShowToastMethod("Height must bet between 15 and 200!");
                 ok = 0;
@@ -156,7 +153,7 @@ public class playScript : MonoBehaviour {
         }
         else
         {
-            if (int.Parse(txtWidth.text) < 15 || int.Parse(txtWidth.text) > 200)
+            if (!int.TryParse(txtWidth.text, out int width) || width < 15 || width > 200)
             {
                 MyShowToastMethod("Width must bet between 15 and 200!");
                 ok = 0;
@@ -169,7 +166,7 @@ public class playScript : MonoBehaviour {
         }
         else
         {
-            if (int.Parse(txtKeys.text) < 1 || int.Parse(txtKeys.text) > 15)
+            if (!int.TryParse(txtKeys.text, out int keys) || keys < 1 || keys > 15)
             {
                 MyShowToastMethod("# keys must be between 1 and 15!");
                 ok = 0;
@@ -201,8 +198,8 @@ public class playScript : MonoBehaviour {
         showToastOnUiThread(asd);
     }
     /// <summary>
-    /// Android UI calls must run on the UI thread, so the text is kept in a field and the toast
-    /// built inside the runnable.
+    /// Android UI calls must run on the UI thread, so each runnable keeps its own text and builds
+    /// the toast there.
     /// </summary>
     private void showToastOnUiThread(string toastString)
     {
@@ -210,11 +207,9 @@ public class playScript : MonoBehaviour {
 
         currentActivity = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 
-        // Only the latest text is kept; several quick calls may all show the last message.
-        this.toastString = toastString;
-        currentActivity.Call("runOnUiThread", new AndroidJavaRunnable(showToast));
+        currentActivity.Call("runOnUiThread", new AndroidJavaRunnable(() => showToast(toastString)));
     }
-    private void showToast()
+    private void showToast(string toastString)
     {
         Debug.Log("Running on UI thread");
         AndroidJavaObject context = currentActivity.Call<AndroidJavaObject>("getApplicationContext");
