@@ -193,9 +193,9 @@ public class playScript : MonoBehaviour {
 	
 	}
 
-    public void MyShowToastMethod(string asd)
+    public void MyShowToastMethod(string toastString)
     {
-        showToastOnUiThread(asd);
+        showToastOnUiThread(toastString);
     }
     /// <summary>
     /// Android UI calls must run on the UI thread, so each runnable keeps its own text and builds
