@@ -18,8 +18,6 @@ public static class Menu
         music.AddComponent<AudioSource>().Play();
         music.AddComponent<MusicClass>();
         playText = new GameObject("btnPlay").AddComponent<Text>();
-        new GameObject("btnCustom");
-        new GameObject("btnQuit");
         playScript menu = new GameObject("menu").AddComponent<playScript>();
         menu.Panel1 = new GameObject("Panel1");
         menu.Panel2 = new GameObject("Panel2");

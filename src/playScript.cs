@@ -65,9 +65,6 @@ public class playScript : MonoBehaviour {
         // The level is stored zero-based and shown one-based, e.g. stored 0 shows "1".
         t.text = "P lay - L v l: " + (PlayerPrefs.GetInt("lvl") + 1);
 
-        GameObject cus = GameObject.Find("btnCustom");
-        GameObject qui = GameObject.Find("btnQuit");
-
 
 
         //READ TEXT 
