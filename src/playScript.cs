@@ -74,10 +74,10 @@ public class playScript : MonoBehaviour {
         dataLines = txt.text.Split("\n" [0]); 
         dataPairs = new string[dataLines.Length][]; 
 
-        int t2 = 0; 
+        int row = 0; 
         foreach(string line in dataLines)
         {
-            dataPairs[t2++] = line.Split("," [0]); 
+            dataPairs[row++] = line.Split("," [0]); 
         }
 
 
